@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class LaunchScript : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+        SceneManager.LoadScene("StartPanel");
+    }
+
+}
