@@ -48,7 +48,7 @@ public static class Host
                     return "no object " + words[1] + "\n";
                 }
                 bool clicked = Engine.Click(button);
-                Engine.Frame();
+                Step();
                 return clicked ? "" : words[1] + " is not an enabled, active button\n";
             case "tap" when words.Length == 2:
                 GameObject target = Engine.Find(words[1]);
@@ -72,7 +72,7 @@ public static class Host
                 }
                 Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f);
                 Engine.Drag(area, from, from + new Vector2(Number(2), Number(3)));
-                Engine.Frame();
+                Step();
                 return "";
             case "set" when words.Length == 3:
                 Slider slider = Engine.Find(words[1])?.GetComponent<Slider>();
@@ -81,11 +81,11 @@ public static class Host
                     return "no slider " + words[1] + "\n";
                 }
                 slider.value = Number(2);
-                Engine.Frame();
+                Step();
                 return "";
             case "key" when words.Length == 2 && words[1] == "escape":
                 Input.ReleaseKey(KeyCode.Escape);
-                Engine.Frame();
+                Step();
                 return "";
             case "wait" when words.Length == 2:
                 Engine.RunSeconds(Number(1));
@@ -98,6 +98,21 @@ public static class Host
     }
 
     /// <summary>
+    /// Two frames, so what the input opened has run its Start; when they loaded a scene, the new
+    /// scene's first frame too.
+    /// </summary>
+    public static void Step()
+    {
+        string scene = Engine.activeScene;
+        Engine.Frame();
+        Engine.Frame();
+        if (Engine.activeScene != scene)
+        {
+            Engine.Frame();
+        }
+    }
+
+    /// <summary>
     /// A tap on a world point: Fire1 held for a frame at that point, then released.
     /// </summary>
     public static void Tap(Vector2 world)
@@ -106,7 +121,7 @@ public static class Host
         Input.Press("Fire1");
         Engine.Frame();
         Input.Release("Fire1");
-        Engine.Frame();
+        Step();
     }
 
     /// <summary>
@@ -122,7 +137,7 @@ public static class Host
             Engine.Frame();
         }
         Input.Release("Fire1");
-        Engine.Frame();
+        Step();
     }
 
     public static string Show()

@@ -54,7 +54,7 @@ public class BackgroundMusicContrller : MonoBehaviour
 
         // Both volumes default to 1 only when neither key exists yet, so values the player has
         // saved are kept.
-        if(!PlayerPrefs.HasKey("MelodyVoulume") && !PlayerPrefs.HasKey("SoundVolume"))
+        if(!PlayerPrefs.HasKey("MelodyVolume") && !PlayerPrefs.HasKey("SoundVolume"))
         {
             PlayerPrefs.SetFloat("MelodyVolume", 1);
             PlayerPrefs.SetFloat("SoundVolume", 1);
