@@ -176,10 +176,8 @@ public class GamePlayManager : MonoBehaviour
                 }
 
                 //MouseClick on a Room
-                if (gameObject != null && gameObject.tag.Equals("Room"))
+                if (gameObject != null && (gameObject.tag.Equals("Room") || gameObject.tag == "Dragon" || gameObject.tag == "WormHole" || gameObject.tag == "Landmine"))
                 {
-                    // Inside the Room-tag check these tag tests can never match, so the redirects
-                    // to the parent room do not run.
                     if (gameObject.tag == "Dragon") //MouseClick on a Dragon
                     {
                         gameObject = gameObject.GetComponent<DragonScript>().Room;
