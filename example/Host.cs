@@ -103,10 +103,10 @@ public static class Host
     /// </summary>
     public static void Step()
     {
-        string scene = Engine.activeScene;
+        int loads = Engine.scenesLoaded;
         Engine.Frame();
         Engine.Frame();
-        if (Engine.activeScene != scene)
+        if (Engine.scenesLoaded != loads)
         {
             Engine.Frame();
         }
