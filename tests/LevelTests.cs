@@ -138,7 +138,7 @@ public class LevelTests
         NoErrors();
     }
 
-    static void Win()
+    static void WalkToTarget()
     {
         Walk(1, 0);
         Walk(1, 1);
@@ -146,11 +146,14 @@ public class LevelTests
         Walk(2, 2);
     }
 
+    /// <summary>
+    /// The first clear pays both gifts; a repeat pays half the sure gift and no gift on success.
+    /// </summary>
     [Fact]
-    public void Win_pays_gifts_once_and_half_the_sure_gift_on_a_repeat()
+    public void Win()
     {
         Enter();
-        Win();
+        WalkToTarget();
         Assert.True(Active("LevelSuccessPanel"));
         Assert.Equal("10 X ", Get<Text>("SuccessSureGiftAmount").text);
         Assert.Equal("5 X ", Get<Text>("SuccessGiftAmount").text);
@@ -161,7 +164,7 @@ public class LevelTests
         Assert.True(Get<AudioSource>("SuccessMusic").isPlaying);
 
         Do("click ReplayButton", "click TutorialOkButton", "click TutorialOkButton", "wait 2");
-        Win();
+        WalkToTarget();
         Assert.Equal("5 X ", Get<Text>("SuccessSureGiftAmount").text);
         Assert.False(Active("SuccessGift"));
         Assert.Equal(15, Asset("Coins"));
