@@ -53,9 +53,9 @@ public static class Make
         return Object(name, parent).With<Text>(t => t.text = text);
     }
 
-    public static Image Image(string name, GameObject parent, bool active = true)
+    public static Image Image(string name, GameObject parent)
     {
-        return Object(name, parent, null, active).With<Image>(i => i.sprite = new Sprite(name));
+        return Object(name, parent).With<Image>(i => i.sprite = new Sprite(name));
     }
 
     public static BoxCollider2D Box(this GameObject go, float size)
@@ -63,9 +63,9 @@ public static class Make
         return go.With<BoxCollider2D>(b => b.size = new Vector2(size, size));
     }
 
-    public static ParticleSystem Particles(string name, GameObject parent, float duration = 1)
+    public static ParticleSystem Particles(string name, GameObject parent)
     {
-        return Object(name, parent).With<ParticleSystem>(p => p.duration = duration);
+        return Object(name, parent).With<ParticleSystem>();
     }
 
     public static Gift Gift(string asset, int amount)

@@ -117,7 +117,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger = true;
     }
 
     public class BoxCollider2D : Collider2D

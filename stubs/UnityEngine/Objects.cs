@@ -242,7 +242,7 @@ namespace UnityEngine
     {
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform parentTransform;
@@ -282,8 +282,6 @@ namespace UnityEngine
         }
 
         public Transform GetChild(int index) => children[index];
-
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
     public class YieldInstruction
