@@ -115,7 +115,7 @@ public static class Level
     /// </summary>
     public static GamePlayManager Core(Canvas levelCanvas, string nextLevel, float boundMax, params int[] tutorials)
     {
-        GameObject camera = Object("Main Camera", null, "MainCamera").At(boundMax / 2, boundMax / 2);
+        GameObject camera = Object("Main Camera", null, "MainCamera");
         camera.transform.position = new Vector3(boundMax / 2, boundMax / 2, -10);
         camera.With<Camera>();
         camera.With<CameraMovement>();
