@@ -118,8 +118,8 @@ public static class Level
         GameObject camera = Object("Main Camera", null, "MainCamera");
         camera.transform.position = new Vector3(boundMax / 2, boundMax / 2, -10);
         camera.With<Camera>();
-        camera.With<CameraMovement>();
         camera.With<CameraStart>();
+        camera.With<CameraMovement>();
         Object("LevelSpecificData", null, "LevelSpecificData").With<LevelSpecificDataScript>(d =>
         {
             d.zoomMax = 8;

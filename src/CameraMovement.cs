@@ -14,8 +14,8 @@ public class CameraMovement : MonoBehaviour
     private bool cameraMovementDone;
 
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs before any Start, so CameraStart's MoveToPosition is not reset here.
+    void Awake()
     {
         player = GameObject.FindGameObjectWithTag("Player");
         moveCamera = false;

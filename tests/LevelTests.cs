@@ -99,6 +99,7 @@ public class LevelTests
     public void Camera()
     {
         Enter();
+        Assert.Equal(Vector2.zero, (Vector2)UnityEngine.Camera.main.transform.position);
         Do("drag -640 0", "wait 1");
         Assert.InRange(UnityEngine.Camera.main.transform.position.x, 0.5f, 2.5f);
         Assert.Equal("R00", PlayerRoom);
