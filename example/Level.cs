@@ -44,11 +44,11 @@ public static class Level
         GameObject gate = Object("Gate" + a.name + b.name, null, "Gate").At((pa.x + pb.x) / 2, (pa.y + pb.y) / 2);
         gate.transform.rotation = Quaternion.Euler(0, 0, pa.y == pb.y ? 90 : 0);
         gate.Box(0.8f);
+        gate.With<AudioSource>();
         gate.With<GateScript>(g =>
         {
             g.type = type;
             g.isOpen = open;
-            g.gateAudio = gate.With<AudioSource>();
         });
         Object("Frame", gate).With<SpriteRenderer>();
         GameObject door = Object("Door", gate);

@@ -19,6 +19,8 @@ public class GateScript : MonoBehaviour
     {
         // Expects the animated gate part as the second child.
         childGate = this.gameObject.transform.GetChild(1).gameObject;
+        // Before OpenOnlyThisGate, which plays it.
+        gateAudio = this.gameObject.GetComponent<AudioSource>();
 
         if (isOpen)
         {
@@ -26,8 +28,6 @@ public class GateScript : MonoBehaviour
         }
 
         levelSpecificData = GameObject.FindWithTag("LevelSpecificData").GetComponent<LevelSpecificDataScript>();
-
-        gateAudio = this.gameObject.GetComponent<AudioSource>();
     }
 
     // Update is called once per frame
