@@ -13,7 +13,7 @@ public class WormholePickerButton : MonoBehaviour
     Image ringTwo;
 
     bool wormHoleFound=false;
-    bool disableButton = true;
+    bool disableButton = false;
 
     GamePlayManager gamePlayManager;
 
@@ -61,10 +61,13 @@ public class WormholePickerButton : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Called every physics step while the player stays in a hole, so it leaves a pending
+    /// transfer's lock alone.
+    /// </summary>
     public void WormholeFound()
     {
         wormHoleFound = true;
-        disableButton = false;
 
     }
 
@@ -82,7 +85,7 @@ public class WormholePickerButton : MonoBehaviour
 
     /// <summary>
     /// Requires SetCallingWormhole first; callingWormHole is null until then. Disables the button
-    /// until the next found or lost call.
+    /// until the player leaves the hole (WormholeLost).
     /// </summary>
     public void StartTransfer()
     {
