@@ -75,7 +75,7 @@ public class DragonScript : MonoBehaviour
 
     public void DramaticDeath()
     {
-        this.detectDeatch = true;
+        this.deathAnimStarted = true;
 
         animC.KillGoblin();
         goblinDieing.Play();

@@ -26,7 +26,7 @@ public class PowerProtectorScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // A kill counts only once the dragon object is really gone, not when its death begins.
+        // A kill counts once the dragon object is really gone, or when another dragon replaces it.
         if(dragonToKill == null && dragonDieing)
         {
             dragonDieing = false;
@@ -53,8 +53,12 @@ public class PowerProtectorScript : MonoBehaviour
     {
         if (collision.gameObject.tag == "Dragon")
         {
-            // Another dragon entering while one is dying replaces dragonToKill, and then only one
-            // kill may be counted.
+            // Another dragon entering while one is dying replaces dragonToKill, so the dying one
+            // is counted now.
+            if (dragonDieing)
+            {
+                dragonKilled++;
+            }
             dragonToKill = collision.gameObject;
             spark.gameObject.transform.position = dragonToKill.transform.position;
             player.GetComponent<PlayerMovement>().PauseMovement();

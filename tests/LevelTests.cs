@@ -402,4 +402,34 @@ public class LevelTests
         Assert.True(Manager.IsInputEnable());
         NoErrors();
     }
+
+    /// <summary>
+    /// A - P - B: both goblins walk into the shield of power 2; the player pauses and resumes the
+    /// game while they die, so they walk on into the player.
+    /// </summary>
+    [Fact]
+    public void A_shield_counts_every_goblin_it_kills_and_a_dying_goblin_does_not_attack()
+    {
+        PlayLevel(() =>
+        {
+            GameObject a = Level.Room("A", 0, 0), p = Level.Room("P", 4, 0, 2), b = Level.Room("B", 8, 0);
+            Level.Gate(a, p, "BlueGate", true);
+            Level.Gate(p, b, "BlueGate", true);
+            Level.Player(p);
+            Level.Goblin("InA", a);
+            Level.Goblin("InB", b);
+        });
+        Find("LevelCanvas").GetComponent<LevelUIScript>().powerProtectorX.GetComponent<PowerProtectorScript>().power = 2;
+        Give("PowerProtectorX", 1);
+
+        Do("click PowerProtectorXButton", "click PassButton", "wait 1");
+        Assert.True(Get<Animator>("InA").GetBool("killGoblin") && Get<Animator>("InB").GetBool("killGoblin"));
+        Do("click PauseButton", "click ResumeButton", "wait 3");
+
+        Assert.NotNull(GameObject.FindWithTag("Player"));
+        Assert.Null(Find("InA"));
+        Assert.Null(Find("InB"));
+        Assert.Null(GameObject.FindWithTag("PowerProtectorX"));
+        NoErrors();
+    }
 }
