@@ -163,11 +163,14 @@ public class DragonMovement : MonoBehaviour
 
         ArrayList dragonsInMessageRoom = new ArrayList();
         GameObject[] dragons = GameObject.FindGameObjectWithTag("GamePlayManager").GetComponent<GamePlayManager>().dragons;
+        int incoming = 0;
 
         foreach (GameObject dragon in dragons)
         {
             if (dragon.GetComponent<DragonScript>().Room == choice)
                 dragonsInMessageRoom.Add(dragon);
+            else if (dragon.GetComponent<DragonMovement>().RoomToMove == choice)
+                incoming++;
         }
 
         if (dragonsInMessageRoom.Count > 0)
@@ -189,9 +192,9 @@ public class DragonMovement : MonoBehaviour
                         bus.Add(t);
                 }
 
-                // For example capacity 2, three goblins present, two leaving: 3 - 2 = 1 < 2, so
-                // the room is taken.
-                if (dragonsInMessageRoom.Count - bus.Count < choice.GetComponent<RoomScript>().capacity)
+                // For example capacity 2, three goblins present, two leaving, none coming from
+                // other rooms: 3 - 2 + 0 = 1 < 2, so the room is taken.
+                if (dragonsInMessageRoom.Count - bus.Count + incoming < choice.GetComponent<RoomScript>().capacity)
                 {
                     SetRoomToMove(choice);
                 }

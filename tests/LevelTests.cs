@@ -432,4 +432,27 @@ public class LevelTests
         Assert.Null(GameObject.FindWithTag("PowerProtectorX"));
         NoErrors();
     }
+
+    [Fact]
+    public void A_room_counts_goblins_on_their_way_in()
+    {
+        // P | B - C, D above B; B holds two. InB stays and only one of InC, InD may join it.
+        PlayLevel(() =>
+        {
+            GameObject p = Level.Room("P", 0, 0), b = Level.Room("B", 4, 0, 2), c = Level.Room("C", 8, 0), d = Level.Room("D", 4, 4);
+            Level.Gate(p, b, "RedGate", false);
+            Level.Gate(b, c, "BlueGate", true);
+            Level.Gate(b, d, "GreenGate", true);
+            Level.Player(p);
+            Level.Goblin("InB", b);
+            Level.Goblin("InC", c);
+            Level.Goblin("InD", d);
+        });
+
+        Do("click PassButton", "wait 4");
+
+        Assert.Equal(2, new[] { "InB", "InC", "InD" }.Count(g => Get<DragonScript>(g).Room.name == "B"));
+        Assert.True(Manager.IsInputEnable());
+        NoErrors();
+    }
 }
