@@ -26,9 +26,9 @@ public class CoordinatesGenerator
         // The rooms must share an open gate; the gate's position and rotation decide the route.
         GameObject gateToMove = fromRoom.GetComponent<RoomScript>().getOpenGateToRoom(toRoom);
 
-        // Exact float compare: a gate rotated to any angle other than exactly 0 or 90 gets no bend
-        // points, only the final room centre.
-        if (gateToMove.transform.eulerAngles.z == 0) //Horizental Gate
+        // A gate rotated to any angle other than 0 or 90 (within a hundredth of a degree, as the
+        // rotation reads back with float error) gets no bend points, only the final room centre.
+        if (Mathf.Abs(Mathf.DeltaAngle(gateToMove.transform.eulerAngles.z, 0)) < 0.01f) //Horizental Gate
         {
 
             // Slides sideways to line up with the gate before crossing; skipped when already
@@ -56,7 +56,7 @@ public class CoordinatesGenerator
 
         // Same as the horizontal case with the axes swapped: line up on the gate's y, cross, then
         // go to the room.
-        if (gateToMove.transform.eulerAngles.z == 90) //Vertical Gate
+        if (Mathf.Abs(Mathf.DeltaAngle(gateToMove.transform.eulerAngles.z, 90)) < 0.01f) //Vertical Gate
         {
             if (gateToMove.transform.position.y != fromRoom.transform.position.y) //if y values are different
             {

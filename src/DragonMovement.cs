@@ -79,8 +79,8 @@ public class DragonMovement : MonoBehaviour
             float remainingMovementDistance = speed * Time.deltaTime;
 
 
-            // Turns first and only moves once facing the waypoint; the angle must be exactly 0,
-            // with a full turn of plus or minus 360 treated as 0.
+            // Turns first and only moves once facing the waypoint; AngleOfCoordinate gives 0 for
+            // a heading within a hundredth of a degree, a full turn of plus or minus 360 included.
             if (this.AngleOfCoordinate(coordinate) == 0)
             {
                 transform.position = Vector2.MoveTowards(transform.position, coordinate, remainingMovementDistance);
@@ -320,7 +320,8 @@ public class DragonMovement : MonoBehaviour
         Vector2 direction = coordinate - (Vector2)this.gameObject.transform.position;
         float angle = Vector2.SignedAngle(Vector2.right, direction) - this.gameObject.transform.eulerAngles.z;
 
-        if (Mathf.Abs(angle) == 360f)
+        // The stored rotation reads back with float error, so a match is not exact.
+        if (Mathf.Abs(Mathf.DeltaAngle(0f, angle)) < 0.01f)
         {
             return 0f;
         }

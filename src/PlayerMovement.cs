@@ -148,9 +148,9 @@ public class PlayerMovement : MonoBehaviour
     {
         Vector2 vectorOnPath = coordinate - (Vector2)gameObject.transform.position;
         // SignedAngle gives -180..180 while eulerAngles.z gives 0..360, so a matching heading can
-        // come out as ±360 rather than 0.
+        // come out as ±360 rather than 0, and the stored rotation reads back with float error.
         float angle = Vector2.SignedAngle(Vector2.right, vectorOnPath) - gameObject.transform.eulerAngles.z;
-        if (Mathf.Abs(angle) == 360)
+        if (Mathf.Abs(Mathf.DeltaAngle(0f, angle)) < 0.01f)
         {
             return 0;
         }

@@ -455,4 +455,23 @@ public class LevelTests
         Assert.True(Manager.IsInputEnable());
         NoErrors();
     }
+
+    [Fact]
+    public void A_walk_bends_through_a_gate_whose_angle_reads_back_inexact()
+    {
+        PlayLevel(() =>
+        {
+            GameObject p = Level.Room("P", 0, 0), b = Level.Room("B", 4, 0);
+            GameObject gate = Level.Gate(p, b, "BlueGate", true);
+            gate.transform.position = new Vector3(2, 1, 0);
+            gate.transform.rotation = Quaternion.Euler(0, 0, 89.99999f);
+            Level.Player(p);
+        });
+
+        Do("tap 5 1", "wait 0.5");
+        Assert.Equal(1, Find("Player").transform.position.y);
+        Do("wait 2");
+        Assert.Equal("B", PlayerRoom);
+        NoErrors();
+    }
 }

@@ -156,5 +156,14 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
         public static float Ceil(float f) => (float)Math.Ceiling(f);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+
+        /// <summary>
+        /// The shortest turn from one angle to another, in -180..180 degrees.
+        /// </summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = Quaternion.Normalize(target - current);
+            return delta > 180f ? delta - 360f : delta;
+        }
     }
 }
