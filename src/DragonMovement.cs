@@ -298,7 +298,8 @@ public class DragonMovement : MonoBehaviour
 
     public void ResumeMovement()
     {
-        if (!isMovementDone)
+        // A goblin still choosing its room has no waypoints yet and goes on choosing.
+        if (!isMovementDone && coordinates != null)
         {
             this.moveDragon = true;
 

@@ -107,7 +107,7 @@ public class PlayerMovement : MonoBehaviour
 
     /// <summary>
     /// Pause and resume do nothing once the move is done, so a finished move cannot be restarted
-    /// here.
+    /// here; resume also waits for a path.
     /// </summary>
     public void PauseMovement()
     {
@@ -121,7 +121,7 @@ public class PlayerMovement : MonoBehaviour
 
     public void ResumeMovement()
     {
-        if (!isMovementDone)
+        if (!isMovementDone && coordinates != null)
         {
             movePlayer = true;
             animC.StartWalking();
