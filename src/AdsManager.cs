@@ -88,12 +88,11 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs for any result, including skipped or failed, so rewardPlayer is set regardless of
-    /// outcome.
+    /// Runs for any result, including skipped or failed; only a finished video rewards the player.
     /// </summary>
     void handleShow(ShowResult result)
     {
-        rewardPlayer = true;
+        rewardPlayer = result == ShowResult.Finished;
         numOfLevelLoads = 0;
         shouldShowVideoAd = false;
     }

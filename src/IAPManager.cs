@@ -171,7 +171,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
         // A consumable product has been purchased by this user.
         if (string.Equals(args.purchasedProduct.definition.id, DIAMONDS_80, System.StringComparison.Ordinal))
         {
-            Debug.Log(string.Format("Test Purchase happened --  ", args.purchasedProduct.definition.id));
+            Debug.Log(string.Format("Test Purchase happened --  {0}", args.purchasedProduct.definition.id));
             // The consumable item has been successfully purchased, add 80 diamonds to the player's assets.
             pdm.AddAsset("Diamonds", 80);
 

@@ -42,7 +42,7 @@ public class PlayerDataManager : MonoBehaviour
     void Init()
     {
         SetLastPlayed(System.DateTime.Now);
-
+        pD = GetPlayerData();
     }
 
     // Update is called once per frame
