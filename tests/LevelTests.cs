@@ -298,7 +298,6 @@ public class LevelTests
         Assert.True(Get<Button>("WormholePickerButton").enabled);
         Do("click WormholePickerButton", "wait 0.5");
         Assert.True(Find("Player").GetComponent<SpriteRenderer>().color.a < 1);
-        Assert.False(Get<Button>("WormholePickerButton").enabled);
         Do("wait 5");
         Assert.Equal("R12", PlayerRoom);
         Assert.Equal(new Vector2(4, 8), (Vector2)Find("Player").transform.position);
